@@ -12,8 +12,8 @@ namespace KBiVadveBD
         /// </summary>
         void Set_Appserver(string valueA, string valueB);
         /// <summary>
-        /// The input is kept and replayed on reconnect; a replayed result of 1 throws with the
-        /// server's error text.
+        /// The input is kept and replayed on reconnect; a replayed result of 1 throws with its
+        /// error text.
         /// </summary>
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
         int Generic(object pDataIN, out object pDataOUT);

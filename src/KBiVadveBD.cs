@@ -276,13 +276,13 @@ namespace KBiVadveBD
             {
                 p_data_out = 0;
                 p_txtError = CommmEx.Message;
-                return 0;
+                return 1;
             }
             catch (TimeoutException TimeoutEx)
             {
                 p_data_out = 0;
                 p_txtError = TimeoutEx.Message;
-                return 0;
+                return 1;
             }
             catch (Exception ex)
             {
@@ -578,6 +578,10 @@ namespace KBiVadveBD
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+            {
+                ((System.ServiceModel.IClientChannel)(com)).Abort();
+            }
             var wrapper = new ServiceWrapper<KBiVadveBD.ServiceReference.IKBiVadveWCF>(valueA, valueB);
             com = wrapper.Channel;
         }
