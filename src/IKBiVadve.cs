@@ -10,7 +10,7 @@ namespace KBiVadveBD
         /// Call first: it creates the channel every other member uses, and its values are kept for
         /// reconnecting.
         /// </summary>
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string pStServidor, string pStServicio);
         /// <summary>
         /// The input is kept and replayed on reconnect; a replayed result of 1 throws with its
         /// error text.

@@ -16,8 +16,8 @@ namespace KBiVadveBD
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
-        private string g_valueA;
-        private string g_valueB;
+        private string g_servidor;
+        private string g_servicio;
 
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
@@ -568,21 +568,21 @@ namespace KBiVadveBD
         }
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_servicio);
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
                 throw new System.Runtime.InteropServices.COMException(g_Txterror);
             }
         }
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string pStServidor, string pStServicio)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_servidor = pStServidor;
+            g_servicio = pStServicio;
             if (com != null)
             {
                 ((System.ServiceModel.IClientChannel)(com)).Abort();
             }
-            var wrapper = new ServiceWrapper<KBiVadveBD.ServiceReference.IKBiVadveWCF>(valueA, valueB);
+            var wrapper = new ServiceWrapper<KBiVadveBD.ServiceReference.IKBiVadveWCF>(pStServidor, pStServicio);
             com = wrapper.Channel;
         }
         private void OnChannelFaulted(object sender, EventArgs e)

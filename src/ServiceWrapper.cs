@@ -11,11 +11,11 @@ namespace KactusDiscovery
     {
         public T Channel { get; private set; }
 
-        /// <param name="valueA">host:port del servidor de aplicaciones</param>
-        /// <param name="valueB">nombre del servicio</param>
-        public ServiceWrapper(string valueA, string valueB)
+        /// <param name="pStServidor">host:port del servidor de aplicaciones</param>
+        /// <param name="pStServicio">nombre del servicio</param>
+        public ServiceWrapper(string pStServidor, string pStServicio)
         {
-            var factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://" + valueA + "/" + valueB));
+            var factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress("net.tcp://" + pStServidor + "/" + pStServicio));
             SerializadorArreglos.Aplicar(factory.Endpoint.Contract);
             Channel = factory.CreateChannel();
         }
