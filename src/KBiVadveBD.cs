@@ -151,7 +151,7 @@ namespace KBiVadveBD
             }
             catch (TimeoutException TimeoutEx)
             {
-                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -176,7 +176,7 @@ namespace KBiVadveBD
             }
             catch (TimeoutException TimeoutEx)
             {
-                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -201,7 +201,7 @@ namespace KBiVadveBD
             }
             catch (TimeoutException TimeoutEx)
             {
-                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -226,7 +226,7 @@ namespace KBiVadveBD
             }
             catch (TimeoutException TimeoutEx)
             {
-                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -249,7 +249,7 @@ namespace KBiVadveBD
             }
             catch (TimeoutException TimeoutEx)
             {
-                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -315,11 +315,11 @@ namespace KBiVadveBD
             }
             catch (CommunicationException CommmEx)
             {
-                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + g_MensajeInactividad);
             }
             catch (TimeoutException TimeoutEx)
             {
-                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + Message);
+                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -338,11 +338,11 @@ namespace KBiVadveBD
             }
             catch (CommunicationException CommmEx)
             {
-                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException TimeoutEx)
             {
-                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -362,11 +362,11 @@ namespace KBiVadveBD
             }
             catch (CommunicationException CommmEx)
             {
-                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException TimeoutEx)
             {
-                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -389,11 +389,11 @@ namespace KBiVadveBD
             }
             catch (CommunicationException CommmEx)
             {
-                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException TimeoutEx)
             {
-                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -414,11 +414,11 @@ namespace KBiVadveBD
             }
             catch (CommunicationException CommmEx)
             {
-                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException TimeoutEx)
             {
-                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -438,11 +438,11 @@ namespace KBiVadveBD
             }
             catch (CommunicationException CommmEx)
             {
-                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(CommmEx.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (TimeoutException TimeoutEx)
             {
-                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + "  " + Message);
+                throw new System.Runtime.InteropServices.COMException(TimeoutEx.GetType().FullName + "  " + g_MensajeInactividad);
             }
             catch (Exception ex)
             {
@@ -560,7 +560,7 @@ namespace KBiVadveBD
                 throw new System.Runtime.InteropServices.COMException(ex.GetType().FullName + "  " + ex.Message);
             }
         }
-        private string Message = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
+        private string g_MensajeInactividad = "El tiempo de inactividad ha sido superado, por favor ingrese nuevamente";
 
         public KBiVadve()
         {
