@@ -12,7 +12,7 @@ namespace KBiVadveBD
     [Guid("AF1D1828-195C-4F45-9473-2B9133D3F44B"), ProgId("KBiVadveBD.KBiVadve")]
     public class KBiVadve : IKBiVadve, IAppServer, IDisposable
     {
-        private KBiVadveBD.ServiceReference.IKBiVadveWCF com;
+        private IKBiVadveWCF com;
         private object g_data_in;
         private object g_data_out;
         private string g_Txterror;
@@ -80,7 +80,7 @@ namespace KBiVadveBD
             }
 
 
-            if (Params is object[] && !(Params is DBNull))
+            if (Params is object[])
             {
                 objeto = (object[])Params;
             }
@@ -405,8 +405,7 @@ namespace KBiVadveBD
             try
             {
                 object[] param = (object[])pDataIN;
-                int result = com.GenerarRMT(param);
-                return result;
+                return com.GenerarRMT(param);
             }
             catch (FaultException ex)
             {
@@ -580,9 +579,9 @@ namespace KBiVadveBD
             g_servicio = pStServicio;
             if (com != null)
             {
-                ((System.ServiceModel.IClientChannel)(com)).Abort();
+                ((IClientChannel)com).Abort();
             }
-            var wrapper = new ServiceWrapper<KBiVadveBD.ServiceReference.IKBiVadveWCF>(pStServidor, pStServicio);
+            var wrapper = new ServiceWrapper<IKBiVadveWCF>(pStServidor, pStServicio);
             com = wrapper.Channel;
         }
         private void OnChannelFaulted(object sender, EventArgs e)
@@ -593,13 +592,13 @@ namespace KBiVadveBD
         {
             if (com != null)
             {
-                if (((System.ServiceModel.IClientChannel)(com)).State == CommunicationState.Faulted)
+                if (((IClientChannel)com).State == CommunicationState.Faulted)
                 {
-                    ((System.ServiceModel.IClientChannel)(com)).Abort();
+                    ((IClientChannel)com).Abort();
                 }
                 else
                 {
-                    ((System.ServiceModel.ICommunicationObject)((System.ServiceModel.IClientChannel)(com))).Close();
+                    ((IClientChannel)com).Close();
                 }
             }
         }
